@@ -329,7 +329,8 @@ public class GazzaEndless : MonoBehaviour {
 			{
 				PlayerPrefs.SetInt("Humpty", 1);
 				StartCoroutine(FlashText());
-				audio.PlayOneShot(AchievementDing);
+				if(MainMenu.bSoundEnabled)
+					audio.PlayOneShot(AchievementDing);
 				bHumpty = true;	
 			}
 		}

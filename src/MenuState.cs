@@ -1,0 +1,10 @@
+public enum MenuState
+{
+   Idle,
+   Title,
+   Options,
+   Credits,
+   Achievements,
+   Results,
+   Loading
+}
