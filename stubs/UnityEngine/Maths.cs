@@ -51,7 +51,7 @@ namespace UnityEngine {
 
 		/// <summary>Turns along the shorter arc from a to b by the share t, clamped to 0..1.</summary>
 		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) {
-			t = Mathf.Lerp(0, 1, t);
+			t = Math.Clamp(t, 0f, 1f);
 			double dDot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 			if(dDot < 0)
 			{

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
 
@@ -123,14 +124,7 @@ namespace UnityEngine {
 		public Color backgroundColor;
 
 		/// <summary>The loaded scene's camera.</summary>
-		public static Camera main {
-			get {
-				foreach(GameObject go in Engine.lsObjects)
-					if(go.GetComponent<Camera>())
-						return go.GetComponent<Camera>();
-				return null;
-			}
-		}
+		public static Camera main { get { return Engine.lsObjects.Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c); } }
 	}
 
 	public class Collider : Component { }
