@@ -207,10 +207,12 @@ public static class Program {
 			int[] aiDegrees = { Degrees(e.x), Degrees(e.y), Degrees(e.z) };
 			if(aiDegrees.Any(i => i != 0))
 				System.Console.WriteLine(go.name + " turned (" + string.Join(", ", aiDegrees) + ")");
-			if(go.GetComponent<Camera>())
-				System.Console.WriteLine("camera " + Colour(go.GetComponent<Camera>().backgroundColor));
-			if(go.GetComponent<Light>())
-				System.Console.WriteLine("light " + Colour(go.GetComponent<Light>().color));
+			Camera c = go.GetComponent<Camera>();
+			if(c)
+				System.Console.WriteLine("camera " + Colour(c.backgroundColor));
+			Light l = go.GetComponent<Light>();
+			if(l)
+				System.Console.WriteLine("light " + Colour(l.color));
 		}
 		foreach(string s in AudioSource.lsHeard)
 			System.Console.WriteLine("sound: " + s);

@@ -93,7 +93,12 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void Resume (Routine r) {
+		internal static void StartRoutine (Routine r) {
+			lsRoutines.Add(r);
+			Resume(r);
+		}
+
+		static void Resume (Routine r) {
 			if(!r.e.MoveNext())
 			{
 				lsRoutines.Remove(r);
@@ -101,8 +106,6 @@ namespace UnityEngine {
 			}
 			r.iWakeFrame = iFrame + 1;
 			r.dWake = r.e.Current is WaitForSeconds w ? dTime + w.fSeconds : 0;
-			if(!lsRoutines.Contains(r))
-				lsRoutines.Add(r);
 		}
 
 		static void Kill (GameObject go) {

@@ -74,7 +74,7 @@ namespace UnityEngine {
 		internal bool bAwoken, bStarted;
 
 		/// <summary>Runs to the first yield at once; the engine resumes it from then on.</summary>
-		public void StartCoroutine (IEnumerator e) { Engine.Resume(new Engine.Routine { b = this, e = e }); }
+		public void StartCoroutine (IEnumerator e) { Engine.StartRoutine(new Engine.Routine { b = this, e = e }); }
 
 		/// <summary>Calls the named method after fDelay and then every fRate seconds of scaled time.</summary>
 		public void InvokeRepeating (string sMethod, float fDelay, float fRate) {
