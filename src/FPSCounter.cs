@@ -24,10 +24,14 @@ public class FPSCounter : MonoBehaviour {
 	public void Update()
 	{
 		timeleft -= Time.deltaTime;
-		// The per-frame rate is scaled by timeScale, so it reads zero while paused. E.g. 30 frames
-		// at 1/60 s sum to 1800, and 1800/30 = 60.
-		accum += Time.timeScale/Time.deltaTime;
-		++frames;
+		// timeScale undoes the scaling of deltaTime. A paused frame has no time and is not counted,
+		// so the text holds its last rate while paused. E.g. 30 frames at 1/60 s sum to 1800, and
+		// 1800/30 = 60.
+		if(Time.deltaTime > 0)
+		{
+			accum += Time.timeScale/Time.deltaTime;
+			++frames;
+		}
 		
 		// Interval ended - update GUI text and start new interval
 		if( timeleft <= 0.0f )

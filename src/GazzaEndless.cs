@@ -182,7 +182,8 @@ public class GazzaEndless : MonoBehaviour {
 	public void Update () {
 		
 		foreach(Touch t in Input.touches){
-			if(PauseButton.HitTest(t.position)){
+			// GameOver destroys the pause button, and touches still come while the menu loads.
+			if(PauseButton && PauseButton.HitTest(t.position)){
 				if(t.phase == TouchPhase.Began){
 				Pause();
 				}

@@ -148,9 +148,9 @@ public class MainMenu : MonoBehaviour
           audio.clip = TitleMusic;
        }
 
-       // Looping is off, so the title or game-over music plays once. The Play call below restarts
-       // the source with the music clip.
-       audio.loop = false;
+       // Looping is on, so the title or game-over music repeats while the menu stays open. The
+       // Play call below restarts the source with the music clip.
+       audio.loop = true;
        if(bSoundEnabled) audio.Play();
    }
 

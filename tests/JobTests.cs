@@ -12,7 +12,7 @@ public class JobTests : IDisposable {
 
 	[Fact]
 	public void TitleScreenOpensWithLogoThenTitleFaceSpeechAndMusic () {
-		var s = player.Play("wait 2.9", "wait 1.6", "wait 1.1");
+		var s = player.Play("wait 2.9", "wait 1.6", "wait 1.1", "wait 3");
 		Assert.Contains("DordelinLogo shows", s[0]);
 		Assert.DoesNotContain("turned", s[0]);
 		Assert.DoesNotContain("sound:", s[0]);
@@ -23,6 +23,8 @@ public class JobTests : IDisposable {
 		Assert.DoesNotContain("Text:", s[1]);
 		Assert.DoesNotContain("TitleMusic", s[1]);
 		Assert.Contains("sound: plays TitleMusic", s[2]);
+		Assert.Contains("sound: ends WelcomeTo", s[2]);
+		Assert.DoesNotContain("ends TitleMusic", s[3]);
 	}
 
 	[Fact]

@@ -20,6 +20,7 @@ namespace UnityEngine {
 		internal static double dTime;
 		internal static readonly List<Object> lsDestroyed = new List<Object>();
 		internal static readonly List<Invocation> lsInvokes = new List<Invocation>();
+		internal static readonly List<AudioSource> lsSounds = new List<AudioSource>();
 		static readonly List<Routine> lsRoutines = new List<Routine>();
 		static readonly Dictionary<string, System.Action> dScenes = new Dictionary<string, System.Action>();
 		static int iFrame;
@@ -36,16 +37,24 @@ namespace UnityEngine {
 			lsObjects.Clear();
 			lsRoutines.Clear();
 			lsInvokes.Clear();
+			lsSounds.Clear();
 			Application.loadedLevelName = sName;
 			dScenes[sName]();
 			foreach(MonoBehaviour b in Live())
 				Wake(b);
 		}
 
-		/// <summary>One frame up to its end: Awake and Start where due, Update, then invokes and coroutines.</summary>
+		/// <summary>One frame up to its end: sound, Awake and Start where due, Update, then invokes and coroutines.</summary>
 		public static void Frame () {
 			iFrame++;
 			dTime += Time.timeScale / 60.0;
+			// Sound runs in real time, paused or not; a clip that does not loop ends after its length.
+			foreach(AudioSource a in lsSounds.ToArray())
+				if((a.fPlayed += 1 / 60f) >= a.clip.length && !a.loop)
+				{
+					AudioSource.Note("ends", a.clip);
+					lsSounds.Remove(a);
+				}
 			foreach(MonoBehaviour b in Live())
 				Wake(b);
 			foreach(MonoBehaviour b in Live())

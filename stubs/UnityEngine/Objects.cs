@@ -159,19 +159,26 @@ namespace UnityEngine {
 		public float length;
 	}
 
-	/// <summary>Drives no device: it notes what it starts, pauses and stops, for the host to show.</summary>
+	/// <summary>Drives no device: it notes what it starts, pauses, stops and ends, for the host to show.</summary>
 	public class AudioSource : Behaviour {
 		public static readonly List<string> lsHeard = new List<string>();
 
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
+		internal float fPlayed;	//seconds of the clip played since Play
 
-		static void Note (string sWhat, AudioClip c) { lsHeard.Add(sWhat + " " + (c ? c.name : "nothing")); }
+		internal static void Note (string sWhat, AudioClip c) { lsHeard.Add(sWhat + " " + (c ? c.name : "nothing")); }
 
-		public void Play () { Note("plays", clip); }
-		public void Pause () { Note("pauses", clip); }
-		public void Stop () { Note("stops", clip); }
+		public void Play () {
+			Note("plays", clip);
+			fPlayed = 0;
+			Engine.lsSounds.Remove(this);
+			if(clip)
+				Engine.lsSounds.Add(this);
+		}
+		public void Pause () { Note("pauses", clip); Engine.lsSounds.Remove(this); }
+		public void Stop () { Note("stops", clip); Engine.lsSounds.Remove(this); }
 		public void PlayOneShot (AudioClip c) { Note("plays", c); }
 	}
 }
