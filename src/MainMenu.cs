@@ -490,67 +490,29 @@ public class MainMenu : MonoBehaviour
       {
          // The texts ease in at 5 × deltaTime and out at 3 × deltaTime, so they enter faster than
          // they leave. At 50 fps this closes 10% of the gap per frame going in and 6% going out.
-         float newPosition001 = Mathf.Lerp(this.ISeeRedText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.ISeeRedText.transform, newPosition001);
-
-         float newPosition002 = Mathf.Lerp(this.IFeelBlueText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.IFeelBlueText.transform, newPosition002);
-
-         float newPosition003 = Mathf.Lerp(this.IntoTheDarknessText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.IntoTheDarknessText.transform, newPosition003);
-
-         float newPosition004 = Mathf.Lerp(this.OutForAJogText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.OutForAJogText.transform, newPosition004);
-
-         float newPosition005 = Mathf.Lerp(this.TrackStarText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.TrackStarText.transform, newPosition005);
-
-         float newPosition006 = Mathf.Lerp(this.MarathonManText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.MarathonManText.transform, newPosition006);
-
-         float newPosition007 = Mathf.Lerp(this.CenturionText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.CenturionText.transform, newPosition007);
-
-         float newPosition008 = Mathf.Lerp(this.DeterminationText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.DeterminationText.transform, newPosition008);
-
-         float newPosition009 = Mathf.Lerp(this.HumptyText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.HumptyText.transform, newPosition009);
-
-         float newPosition010 = Mathf.Lerp(this.SuperGazText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime);
-         SetPositionX(this.SuperGazText.transform, newPosition010);
+         SetPositionX(this.ISeeRedText.transform, Mathf.Lerp(this.ISeeRedText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.IFeelBlueText.transform, Mathf.Lerp(this.IFeelBlueText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.IntoTheDarknessText.transform, Mathf.Lerp(this.IntoTheDarknessText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.OutForAJogText.transform, Mathf.Lerp(this.OutForAJogText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.TrackStarText.transform, Mathf.Lerp(this.TrackStarText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.MarathonManText.transform, Mathf.Lerp(this.MarathonManText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.CenturionText.transform, Mathf.Lerp(this.CenturionText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.DeterminationText.transform, Mathf.Lerp(this.DeterminationText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.HumptyText.transform, Mathf.Lerp(this.HumptyText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
+         SetPositionX(this.SuperGazText.transform, Mathf.Lerp(this.SuperGazText.transform.position.x,  vTextPosition02, 5 * Time.deltaTime));
       }
       else
       {
-         float newPositionOne = Mathf.Lerp(this.ISeeRedText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.ISeeRedText.transform, newPositionOne);
-
-         float newPositionTwo = Mathf.Lerp(this.IFeelBlueText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.IFeelBlueText.transform, newPositionTwo);
-
-         float newPositionThree = Mathf.Lerp(this.IntoTheDarknessText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.IntoTheDarknessText.transform, newPositionThree);
-
-         float newPositionFour = Mathf.Lerp(this.OutForAJogText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.OutForAJogText.transform, newPositionFour);
-
-         float newPositionFive = Mathf.Lerp(this.TrackStarText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.TrackStarText.transform, newPositionFive);
-
-         float newPositionSix = Mathf.Lerp(this.MarathonManText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.MarathonManText.transform, newPositionSix);
-
-         float newPositionSeven = Mathf.Lerp(this.CenturionText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.CenturionText.transform, newPositionSeven);
-
-         float newPositionEight = Mathf.Lerp(this.DeterminationText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.DeterminationText.transform, newPositionEight);
-
-         float newPositionNine = Mathf.Lerp(this.HumptyText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.HumptyText.transform, newPositionNine);
-
-         float newPositionTen = Mathf.Lerp(this.SuperGazText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime);
-         SetPositionX(this.SuperGazText.transform, newPositionTen);
+         SetPositionX(this.ISeeRedText.transform, Mathf.Lerp(this.ISeeRedText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.IFeelBlueText.transform, Mathf.Lerp(this.IFeelBlueText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.IntoTheDarknessText.transform, Mathf.Lerp(this.IntoTheDarknessText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.OutForAJogText.transform, Mathf.Lerp(this.OutForAJogText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.TrackStarText.transform, Mathf.Lerp(this.TrackStarText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.MarathonManText.transform, Mathf.Lerp(this.MarathonManText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.CenturionText.transform, Mathf.Lerp(this.CenturionText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.DeterminationText.transform, Mathf.Lerp(this.DeterminationText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.HumptyText.transform, Mathf.Lerp(this.HumptyText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
+         SetPositionX(this.SuperGazText.transform, Mathf.Lerp(this.SuperGazText.transform.position.x,  vTextPosition01, 3 * Time.deltaTime));
       }
    }
 }
