@@ -37,10 +37,10 @@ public class GazzaEndless : MonoBehaviour {
 	private float fTowerSpeedIncrement = 0.5f;
 	
 	//bg colours & fade speed
-	private Color Colour1 = new Color(1f,0.6f,0.3f);	//Start orange
-	private Color Colour2 = new Color(1f,0f,0f);	//Red
-	private Color Colour3 = new Color(0f,0f,1f);		//Blue
-	private Color Colour4 = new Color(0f,0f,0f);		//Black (& backrgound of dead texture)
+	private Color ColourOrange = new Color(1f,0.6f,0.3f);	//Start orange
+	private Color ColourRed = new Color(1f,0f,0f);	//Red
+	private Color ColourBlue = new Color(0f,0f,1f);		//Blue
+	private Color ColourBlack = new Color(0f,0f,0f);		//Black (& backrgound of dead texture)
 	private float fColorFadeSpeed = 1.0f;
 	
 	private float fWaitBeforeLoadMenu = 7f;
@@ -526,20 +526,20 @@ public class GazzaEndless : MonoBehaviour {
 		
 		case 4:
 			//red
-			Camera.main.backgroundColor = Color.Lerp(Camera.main.backgroundColor, Colour2, fColorFadeSpeed * Time.deltaTime);
-			DirectionalLight.color = Color.Lerp(DirectionalLight.color, Colour2, fColorFadeSpeed * Time.deltaTime);
+			Camera.main.backgroundColor = Color.Lerp(Camera.main.backgroundColor, ColourRed, fColorFadeSpeed * Time.deltaTime);
+			DirectionalLight.color = Color.Lerp(DirectionalLight.color, ColourRed, fColorFadeSpeed * Time.deltaTime);
 			break;
 			
 		case 7:
 			//blue
-			Camera.main.backgroundColor = Color.Lerp(Camera.main.backgroundColor, Colour3, fColorFadeSpeed * Time.deltaTime);
-			DirectionalLight.color = Color.Lerp(DirectionalLight.color, Colour3, fColorFadeSpeed * Time.deltaTime);
+			Camera.main.backgroundColor = Color.Lerp(Camera.main.backgroundColor, ColourBlue, fColorFadeSpeed * Time.deltaTime);
+			DirectionalLight.color = Color.Lerp(DirectionalLight.color, ColourBlue, fColorFadeSpeed * Time.deltaTime);
 			break;
 			
 		case 10:
 			//darkness
-			Camera.main.backgroundColor = Color.Lerp(Camera.main.backgroundColor, Colour4, fColorFadeSpeed * Time.deltaTime);
-			DirectionalLight.color = Color.Lerp(DirectionalLight.color, Colour4, fColorFadeSpeed * Time.deltaTime);
+			Camera.main.backgroundColor = Color.Lerp(Camera.main.backgroundColor, ColourBlack, fColorFadeSpeed * Time.deltaTime);
+			DirectionalLight.color = Color.Lerp(DirectionalLight.color, ColourBlack, fColorFadeSpeed * Time.deltaTime);
 			break;
 
 		}
