@@ -388,10 +388,10 @@ public class GazzaEndless : MonoBehaviour {
 	public void SetGUI(){
 		
 		//sets vignette to the dimensions of the screen
-		Vignette.guiTexture.pixelInset = new Rect(-(Screen.width/2), -(Screen.height/2), Screen.width, Screen.height);
+		Vignette.pixelInset = new Rect(-(Screen.width/2), -(Screen.height/2), Screen.width, Screen.height);
 		
 		//Sets Pause button size
-		PauseButton.guiTexture.pixelInset = new Rect(Screen.width/10, Screen.width/10, Screen.width/10, Screen.width/10);
+		PauseButton.pixelInset = new Rect(Screen.width/10, Screen.width/10, Screen.width/10, Screen.width/10);
 		
 		//sets the results GUI texts
 		ContinueButton.enabled = false;

@@ -298,16 +298,16 @@ public class MainMenu : MonoBehaviour
       // The insets centre each area on its GUITexture position, and they are set once in Start, so
       // a later change of resolution is not picked up. Width and height use integer division. At
       // 1280x720 this gives (-320, -45, 640, 90).
-      PlayButtonDetectionArea.guiTexture.pixelInset = new Rect(-Screen.width/4, 0 - Screen.height/16, Screen.width/2, Screen.height/8);
-      OptionsButtonDetectionArea.guiTexture.pixelInset = new Rect(-Screen.width/4, 0 - Screen.height/16, Screen.width/2 , Screen.height/8);
-      BackButtonDetectionArea.guiTexture.pixelInset = new Rect(-Screen.width/4, 0 - Screen.height/16, Screen.width/2, Screen.height/8);
+      PlayButtonDetectionArea.pixelInset = new Rect(-Screen.width/4, 0 - Screen.height/16, Screen.width/2, Screen.height/8);
+      OptionsButtonDetectionArea.pixelInset = new Rect(-Screen.width/4, 0 - Screen.height/16, Screen.width/2 , Screen.height/8);
+      BackButtonDetectionArea.pixelInset = new Rect(-Screen.width/4, 0 - Screen.height/16, Screen.width/2, Screen.height/8);
       // Credits and the buttons below are half as tall as Play/Options/Back: h/12 against h/8.
-      CreditsButtonDetectionArea.guiTexture.pixelInset = new Rect(-Screen.width/4, 0 - Screen.height/24, Screen.width/2, Screen.height/12);
+      CreditsButtonDetectionArea.pixelInset = new Rect(-Screen.width/4, 0 - Screen.height/24, Screen.width/2, Screen.height/12);
       // Here the width is a float, w/1.5f, while -w/3 is an integer. At 1280 wide this gives x =
       // -426 and width ≈ 853.3.
-      AchievementsButtonDetectionArea.guiTexture.pixelInset = new Rect(-Screen.width/3, 0 - Screen.height/24, Screen.width/1.5f, Screen.height/12);
-      ControlsButtonDetectionArea.guiTexture.pixelInset =  new Rect(-Screen.width/2, 0 - Screen.height/24, Screen.width, Screen.height/12);
-      SoundButtonDetectionArea.guiTexture.pixelInset = new Rect(-Screen.width/3, 0 - Screen.height/24, Screen.width/1.5f, Screen.height/12);
+      AchievementsButtonDetectionArea.pixelInset = new Rect(-Screen.width/3, 0 - Screen.height/24, Screen.width/1.5f, Screen.height/12);
+      ControlsButtonDetectionArea.pixelInset =  new Rect(-Screen.width/2, 0 - Screen.height/24, Screen.width, Screen.height/12);
+      SoundButtonDetectionArea.pixelInset = new Rect(-Screen.width/3, 0 - Screen.height/24, Screen.width/1.5f, Screen.height/12);
    }
 
    void  LoadPlayerPrefs ()

@@ -60,7 +60,6 @@ namespace UnityEngine {
 		public Renderer renderer { get { return gameObject.GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return gameObject.GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return gameObject.GetComponent<GUIText>(); } }
-		public GUITexture guiTexture { get { return gameObject.GetComponent<GUITexture>(); } }
 
 		/// <summary>Its object's.</summary>
 		public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
