@@ -38,7 +38,7 @@ public class FPSCounter : MonoBehaviour {
 		{
 			// display two fractional digits (f2 format)
 			
-			guiText.text = "" + (accum/frames).ToString("f2");
+			guiText.text = (accum/frames).ToString("f2");
 			timeleft = updateInterval;
 			accum = 0.0f;
 			frames = 0;
